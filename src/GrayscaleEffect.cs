@@ -1,0 +1,17 @@
+using UnityEngine;
+
+[ExecuteInEditMode]
+[AddComponentMenu ("Image Effects/Grayscale")]
+public class GrayscaleEffect : ImageEffectBase {		
+	public Texture	textureRamp;
+	public float	rampOffset;
+	
+	// Called by camera to apply image effect
+	void OnRenderImage (RenderTexture source, RenderTexture destination) {
+		// Both ramp values are pushed every frame, so Inspector edits appear at once, also in edit
+		// mode.
+		material.SetTexture ("_RampTex", textureRamp);
+		material.SetFloat ("_RampOffset", rampOffset);
+		Graphics.Blit (source, destination, material);
+	}
+}
