@@ -300,6 +300,7 @@ public class LevelCtrl : MonoBehaviour {
             {
                 currentPlayer = Instantiate(PlayerPrefab, LevelsList[num].StartPlayerPoint.position, Quaternion.identity) as GameObject;
                 currentPlayer.transform.eulerAngles = new Vector3(0f, 90f, 0f);
+                if (CameraFollow2D.Instance) CameraFollow2D.Instance.target = currentPlayer.transform;
             }
             else
             {
