@@ -194,7 +194,7 @@ public class UIRootCtrl : MonoBehaviour {
     //Pause
     public void ShowPauseWnd()
     {
-        Debug.Log("ShowGameWinWnd");
+        Debug.Log("ShowPauseWnd");
         HideAllWnd();
 
         if (!PauseWnd)
@@ -249,7 +249,7 @@ public class UIRootCtrl : MonoBehaviour {
         PreCloseWnd.SetActive(true);
         if (GoogleAnalytics.Instance)
         {
-            GoogleAnalytics.Instance.LogScreen("Show Pause Wnd");
+            GoogleAnalytics.Instance.LogScreen("Show PreClose Wnd");
         }
     }
 
