@@ -131,7 +131,8 @@ public static class Game
     {
         string[] parts = target.Split('.');
         Type type = parts.Length == 2 ? typeof(LevelCtrl).Assembly.GetType(parts[0]) : null;
-        if (type == null || type.GetMethod(parts[1], Type.EmptyTypes) == null)
+        System.Reflection.MethodInfo method = type?.GetMethod(parts[1], Type.EmptyTypes);
+        if (method == null)
         {
             Console.WriteLine("No button is wired to " + target);
             return;
@@ -148,7 +149,7 @@ public static class Game
             Console.WriteLine("The button is disabled: the tap does nothing");
             return;
         }
-        type.GetMethod(parts[1], Type.EmptyTypes).Invoke(showing[n - 1], null);
+        method.Invoke(showing[n - 1], null);
     }
 
     /// <summary>The objects that show under the UI root, each label with its text.</summary>

@@ -37,6 +37,11 @@ public class GameTests : IDisposable
         foreach (string move in moves) Game.Play(move);
     }
 
+    static void StartLevel(int n)
+    {
+        Play("WndMainMenu.StartClicked", "LevelListLevelClick.LevelSelectedClick " + n);
+    }
+
     static string Shown()
     {
         return string.Join(" ", UIRootCtrl.Instance.transform.Cast<Transform>().Where(t => t.gameObject.activeSelf).Select(t => t.name));
@@ -108,7 +113,7 @@ public class GameTests : IDisposable
     [Fact]
     public void Job04_PickingALevelLoadsIt()
     {
-        Play("WndMainMenu.StartClicked", "LevelListLevelClick.LevelSelectedClick 1");
+        StartLevel(1);
         Assert.Equal("GamePlay", Shown());
         Assert.Equal("1", LevelCtrl.Instance.CurrentLevelTextGUI.text);
         Assert.Equal(LevelPoint(0, false), Bike.transform.position);
@@ -122,7 +127,7 @@ public class GameTests : IDisposable
     [Fact]
     public void Job05_RidingControlsMoveTheBikeAndTheCameraFollows()
     {
-        Play("WndMainMenu.StartClicked", "LevelListLevelClick.LevelSelectedClick 1");
+        StartLevel(1);
         Play("WndGameplay.AcceleratePressed", "wait 1", "WndGameplay.AcelerateReleased");
         float x = Bike.transform.position.x;
         Assert.True(x > 1f);
@@ -145,7 +150,7 @@ public class GameTests : IDisposable
     [Fact]
     public void Job06_ReachingTheFinishWinsAndUnlocksTheNextLevel()
     {
-        Play("WndMainMenu.StartClicked", "LevelListLevelClick.LevelSelectedClick 1");
+        StartLevel(1);
         WinLevel();
         Assert.Equal(1, PlayerPrefs.GetInt("SavedLevel"));
         Assert.False(LevelCtrl.Instance.LevelsList[1].IsBlocked);
@@ -158,7 +163,7 @@ public class GameTests : IDisposable
     [Fact]
     public void Job07_LevelWinWindowButtons()
     {
-        Play("WndMainMenu.StartClicked", "LevelListLevelClick.LevelSelectedClick 1");
+        StartLevel(1);
         WinLevel();
         Play("wait 1");
         CheckLeaveButtons("WndLevelWin", UIRootCtrl.Instance.ShowLevelWinWnd);
@@ -172,7 +177,7 @@ public class GameTests : IDisposable
     [Fact]
     public void Job08_LeaningTooFarCrashesAndFailsTheLevel()
     {
-        Play("WndMainMenu.StartClicked", "LevelListLevelClick.LevelSelectedClick 1");
+        StartLevel(1);
         Play("WndGameplay.TorqRightPressed", "wait 2");
         Assert.False(LevelCtrl.Instance.IsNowPlaying());
         Assert.Equal("GamePlay", Shown());
@@ -183,7 +188,7 @@ public class GameTests : IDisposable
     [Fact]
     public void Job09_LevelFailWindowButtons()
     {
-        Play("WndMainMenu.StartClicked", "LevelListLevelClick.LevelSelectedClick 1");
+        StartLevel(1);
         Play("WndGameplay.TorqLeftPressed", "wait 4");
         CheckLeaveButtons("WndLevelFail", UIRootCtrl.Instance.ShowLevelFailWnd);
         Play("WndLevelFail.RestartClicked");
@@ -196,7 +201,7 @@ public class GameTests : IDisposable
     [Fact]
     public void Job10_ResetRestartsTheLevelWithAnInterstitialEveryFifthTime()
     {
-        Play("WndMainMenu.StartClicked", "LevelListLevelClick.LevelSelectedClick 1");
+        StartLevel(1);
         Play("WndGameplay.AcceleratePressed", "wait 1", "WndGameplay.ResetPressed");
         Assert.Equal(LevelPoint(0, false), Bike.transform.position);
         Play("WndGameplay.ResetPressed", "WndGameplay.ResetPressed", "WndGameplay.ResetPressed");
@@ -210,7 +215,7 @@ public class GameTests : IDisposable
     [Fact]
     public void Job11_PauseStopsTheRideUntilContinue()
     {
-        Play("WndMainMenu.StartClicked", "LevelListLevelClick.LevelSelectedClick 1");
+        StartLevel(1);
         Play("WndGameplay.AcceleratePressed", "UIRootCtrl.ShowPauseWnd");
         float x = Bike.transform.position.x;
         Play("wait 1");
@@ -299,7 +304,7 @@ public class GameTests : IDisposable
     [Fact]
     public void Job16_SavedProgressSurvivesARestart()
     {
-        Play("WndMainMenu.StartClicked", "LevelListLevelClick.LevelSelectedClick 1");
+        StartLevel(1);
         WinLevel();
         var start = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "Example.dll")) { RedirectStandardInput = true, RedirectStandardOutput = true };
         using (Process game = Process.Start(start))
@@ -316,7 +321,7 @@ public class GameTests : IDisposable
         PlayerPrefs.SetInt("SavedLevel", 2);
         NewGame();
         Assert.DoesNotContain(LevelCtrl.Instance.LevelsList, l => l.IsBlocked);
-        Play("WndMainMenu.StartClicked", "LevelListLevelClick.LevelSelectedClick 1");
+        StartLevel(1);
         WinLevel();
         Assert.Equal(2, PlayerPrefs.GetInt("SavedLevel"));
     }
@@ -326,7 +331,7 @@ public class GameTests : IDisposable
     {
         PlayerPrefs.SetInt("SavedLevel", 2);
         NewGame();
-        Play("WndMainMenu.StartClicked", "LevelListLevelClick.LevelSelectedClick 3");
+        StartLevel(3);
         WinLevel();
         Play("wait 1");
         Assert.Equal("GameWin", Shown());
@@ -339,7 +344,7 @@ public class GameTests : IDisposable
     [Fact]
     public void LevelEnd_OnceOverNeitherWinNorFailCounts()
     {
-        Play("WndMainMenu.StartClicked", "LevelListLevelClick.LevelSelectedClick 1");
+        StartLevel(1);
         Play("WndGameplay.TorqRightPressed", "wait 2");
         LevelCtrl.Instance.LevelFinished();
         Play("wait 2");
@@ -355,7 +360,7 @@ public class GameTests : IDisposable
     [Fact]
     public void Restarts_CountAgainFromALevelPickedInTheList()
     {
-        Play("WndMainMenu.StartClicked", "LevelListLevelClick.LevelSelectedClick 1");
+        StartLevel(1);
         Play("WndGameplay.ResetPressed", "WndGameplay.ResetPressed", "WndGameplay.ResetPressed", "WndGameplay.ResetPressed");
         Play("UIRootCtrl.ShowPauseWnd", "WndPause.LevelSelectPressed", "LevelListLevelClick.LevelSelectedClick 1");
         Play("WndGameplay.ResetPressed", "WndGameplay.ResetPressed", "WndGameplay.ResetPressed", "WndGameplay.ResetPressed");
@@ -367,7 +372,7 @@ public class GameTests : IDisposable
     [Fact]
     public void Pause_HoldsTheLevelEndDelay()
     {
-        Play("WndMainMenu.StartClicked", "LevelListLevelClick.LevelSelectedClick 1");
+        StartLevel(1);
         Play("WndGameplay.TorqRightPressed", "wait 2", "UIRootCtrl.ShowPauseWnd", "wait 5");
         Assert.Equal("Pause", Shown());
         Play("WndPause.ContinuePressed", "wait 2");
