@@ -64,6 +64,7 @@ public class CameraFollow2D: MonoBehaviour {
             followY += (targY - followY) * lerp;
             followZ += (targZ - followZ) * lerp;
 
+            cam.position = new Vector3(followX, followY, startPos.z);
             cam.transform.LookAt(target);
         }
 

@@ -133,6 +133,7 @@ public class GameTests : IDisposable
         Assert.True(x > 1f);
         Assert.Same(Bike.transform, CameraFollow2D.Instance.target);
         Assert.True(CameraFollow2D.Instance.transform.eulerAngles.y > 0f);
+        Assert.True(CameraFollow2D.Instance.transform.position.x > 0f);
         Play("WndGameplay.BrakePressed", "wait 1");
         x = Bike.transform.position.x;
         Play("wait 1", "WndGameplay.BrakeReleased");
