@@ -151,6 +151,7 @@ public class LevelCtrl : MonoBehaviour {
         if (currentPlayer)
         {
             currentPlayer.SetActive(false);
+            Destroy(currentPlayer);
         }
     }
 
@@ -287,6 +288,7 @@ public class LevelCtrl : MonoBehaviour {
         if (currentFinishZone)
         {
             currentFinishZone.SetActive(false);
+            Destroy(currentFinishZone);
         }
     }
 

@@ -18,6 +18,7 @@ public class LevelListBuilder : MonoBehaviour {
             foreach(GameObject oneItem in ListItemForCleear)
             {
                 oneItem.SetActive(false);
+                Destroy(oneItem);
             }
             ListItemForCleear.Clear();
         }
