@@ -12,6 +12,9 @@ public static class Game
 {
     public const float FrameTime = 0.02f;
 
+    // Buttons that are objects of their own under the window whose method they call: hidden, they get no tap.
+    static readonly Dictionary<string, GameObject> ButtonObjects = new Dictionary<string, GameObject>();
+
     static GameObject Make(string name, GameObject parent)
     {
         var go = new GameObject(name);
@@ -97,6 +100,7 @@ public static class Game
             root.GamePlayWnd = Window<WndGameplay>("GamePlay", uiRoot).gameObject;
             levelCtrl.CurrentLevelTextGUI = Make("LevelNumber", root.GamePlayWnd).AddComponent<UILabel>();
             levelCtrl.ResetLevelButton = Make("ResetButton", root.GamePlayWnd);
+            ButtonObjects["WndGameplay.ResetPressed"] = levelCtrl.ResetLevelButton;
             root.LevelFailWnd = Window<WndLevelFail>("LevelFail", uiRoot).gameObject;
             root.LevelWinWnd = Window<WndLevelWin>("LevelWin", uiRoot).gameObject;
             root.GameWinWnd = Window<WndLevelWin>("GameWin", uiRoot).gameObject;
@@ -147,6 +151,11 @@ public static class Game
         if (button && !button.enabled)
         {
             Console.WriteLine("The button is disabled: the tap does nothing");
+            return;
+        }
+        if (ButtonObjects.TryGetValue(target, out GameObject own) && !own.activeInHierarchy)
+        {
+            Console.WriteLine("The button is hidden: the tap reaches nothing");
             return;
         }
         method.Invoke(showing[n - 1], null);

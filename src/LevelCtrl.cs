@@ -163,7 +163,6 @@ public class LevelCtrl : MonoBehaviour {
         ShowResetButton(false);
         SaveLastUnlockedLevel(currentLevelNum +1);
         StartCoroutine(LevelWinDelay(1f));
-        ShowResetButton(true);
 
         if (GoogleAnalytics.Instance)
         {
@@ -229,7 +228,7 @@ public class LevelCtrl : MonoBehaviour {
         {
             UIRootCtrl.Instance.ShowLevelWinWnd();
         }
-        
+        ShowResetButton(true);
     }
 
     public void RestartCurrentLevel()
