@@ -47,6 +47,7 @@ public class LevelCtrl : MonoBehaviour {
 
     public void OnCloseGameplay()
     {
+        StopAllCoroutines();
         KillOldFinishZone();
         KillOldPlayer();
     }

@@ -234,7 +234,9 @@ public class GameTests : IDisposable
         Assert.Equal("LevelSelect", Shown());
         Assert.False(Bike.gameObject.activeSelf);
         Assert.True(SoundCtrl.Instance.MenuMusic.isPlaying);
-        Play("LevelListLevelClick.LevelSelectedClick 1", "UIRootCtrl.ShowPauseWnd", "WndPause.MainMenuPressed");
+        Play("LevelListLevelClick.LevelSelectedClick 1");
+        WinLevel();
+        Play("UIRootCtrl.ShowPauseWnd", "WndPause.MainMenuPressed", "wait 1");
         Assert.Equal("MainMenu", Shown());
         Assert.False(Bike.gameObject.activeSelf);
         Assert.Equal(1f, Time.timeScale);
