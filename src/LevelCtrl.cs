@@ -173,10 +173,9 @@ public class LevelCtrl : MonoBehaviour {
 
     void UnlockNextLevel()
     {
-        int clevelNum = currentLevelNum;
-        if(clevelNum+1 < LevelsList.Count)
+        if(currentLevelNum+1 < LevelsList.Count)
         {
-            LevelsList[clevelNum + 1].IsBlocked = false;
+            LevelsList[currentLevelNum + 1].IsBlocked = false;
         }
     }
 
@@ -242,7 +241,7 @@ public class LevelCtrl : MonoBehaviour {
 
         if (restartCounter >= OnRestartIventStep)
         {
-            RestartCounterEnd(); ;
+            RestartCounterEnd();
             restartCounter = 0;
         }
 
