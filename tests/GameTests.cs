@@ -80,7 +80,7 @@ public class GameTests : IDisposable
     }
 
     [Fact]
-    public void Job01_StartOpensMainMenuWithMenuMusic()
+    public void StartOpensMainMenuWithMenuMusic()
     {
         Assert.Equal("MainMenu", Shown());
         Assert.True(SoundCtrl.Instance.MenuMusic.isPlaying);
@@ -88,7 +88,7 @@ public class GameTests : IDisposable
     }
 
     [Fact]
-    public void Job02_StartGoesToLevelSelectAndBackReturns()
+    public void StartGoesToLevelSelectAndBackReturns()
     {
         Play("WndMainMenu.StartClicked");
         Assert.Equal("LevelSelect", Shown());
@@ -97,7 +97,7 @@ public class GameTests : IDisposable
     }
 
     [Fact]
-    public void Job03_LevelSelectListsLevelsAndLocksThoseBeyondProgress()
+    public void LevelSelectListsLevelsAndLocksThoseBeyondProgress()
     {
         Play("WndMainMenu.StartClicked");
         var items = Engine.Showing(typeof(GridItemSetuper)).Cast<GridItemSetuper>().ToList();
@@ -111,7 +111,7 @@ public class GameTests : IDisposable
     }
 
     [Fact]
-    public void Job04_PickingALevelLoadsIt()
+    public void PickingALevelLoadsIt()
     {
         StartLevel(1);
         Assert.Equal("GamePlay", Shown());
@@ -125,7 +125,7 @@ public class GameTests : IDisposable
     }
 
     [Fact]
-    public void Job05_RidingControlsMoveTheBikeAndTheCameraFollows()
+    public void RidingControlsMoveTheBikeAndTheCameraFollows()
     {
         StartLevel(1);
         Play("WndGameplay.AcceleratePressed", "wait 1", "WndGameplay.AcelerateReleased");
@@ -149,7 +149,7 @@ public class GameTests : IDisposable
     }
 
     [Fact]
-    public void Job06_ReachingTheFinishWinsAndUnlocksTheNextLevel()
+    public void ReachingTheFinishWinsAndUnlocksTheNextLevel()
     {
         StartLevel(1);
         WinLevel();
@@ -162,7 +162,7 @@ public class GameTests : IDisposable
     }
 
     [Fact]
-    public void Job07_LevelWinWindowButtons()
+    public void LevelWinWindowButtons()
     {
         StartLevel(1);
         WinLevel();
@@ -176,7 +176,7 @@ public class GameTests : IDisposable
     }
 
     [Fact]
-    public void Job08_LeaningTooFarCrashesAndFailsTheLevel()
+    public void LeaningTooFarCrashesAndFailsTheLevel()
     {
         StartLevel(1);
         Play("WndGameplay.TorqRightPressed", "wait 2");
@@ -187,7 +187,7 @@ public class GameTests : IDisposable
     }
 
     [Fact]
-    public void Job09_LevelFailWindowButtons()
+    public void LevelFailWindowButtons()
     {
         StartLevel(1);
         Play("WndGameplay.TorqLeftPressed", "wait 4");
@@ -200,7 +200,7 @@ public class GameTests : IDisposable
     }
 
     [Fact]
-    public void Job10_ResetRestartsTheLevelWithAnInterstitialEveryFifthTime()
+    public void ResetRestartsTheLevelWithAnInterstitialEveryFifthTime()
     {
         StartLevel(1);
         Play("WndGameplay.AcceleratePressed", "wait 1", "WndGameplay.ResetPressed");
@@ -214,7 +214,7 @@ public class GameTests : IDisposable
     }
 
     [Fact]
-    public void Job11_PauseStopsTheRideUntilContinue()
+    public void PauseStopsTheRideUntilContinue()
     {
         StartLevel(1);
         Play("WndGameplay.AcceleratePressed", "UIRootCtrl.ShowPauseWnd");
@@ -243,7 +243,7 @@ public class GameTests : IDisposable
     }
 
     [Fact]
-    public void Job12_BackKeyOpensAndClosesTheQuitDialog()
+    public void BackKeyOpensAndClosesTheQuitDialog()
     {
         Play("key Escape");
         Assert.Equal("MainMenu PreClose", Shown());
@@ -259,7 +259,7 @@ public class GameTests : IDisposable
     }
 
     [Fact]
-    public void Job13_MoreGamesOpensTheAddressOrLogsWhenNoneIsSet()
+    public void MoreGamesOpensTheAddressOrLogsWhenNoneIsSet()
     {
         Play("WndMainMenu.MoreGamesClicked");
         Assert.Equal(1, Count("Application.OpenURL https://games.example/more"));
@@ -270,7 +270,7 @@ public class GameTests : IDisposable
     }
 
     [Fact]
-    public void Job14_WaitScreenHidesTheBannerAndShowsItWhenClosed()
+    public void WaitScreenHidesTheBannerAndShowsItWhenClosed()
     {
         Play("WndMainMenu.StartClicked");
         GameObject waitScreen = Engine.Showing(typeof(WaitScreeenOnDisable)).Single().gameObject;
@@ -286,7 +286,7 @@ public class GameTests : IDisposable
     }
 
     [Fact]
-    public void Job15_ImageEffectsPassTheirSettingsEveryFrameAndBlit()
+    public void ImageEffectsPassTheirSettingsEveryFrameAndBlit()
     {
         GameObject camera = CameraFollow2D.Instance.gameObject;
         var edge = camera.GetComponent<EdgeDetectEffect>();
@@ -305,7 +305,7 @@ public class GameTests : IDisposable
     }
 
     [Fact]
-    public void Job16_SavedProgressSurvivesARestart()
+    public void SavedProgressSurvivesARestart()
     {
         StartLevel(1);
         WinLevel();
